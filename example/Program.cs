@@ -76,17 +76,23 @@ public static class Host
         Input.Hold();
     }
 
-    // Clicks the active button whose own or child text reads label, then runs one frame.
+    // Clicks the active button whose own or child text reads label, then runs one frame; when that
+    // frame loads another scene, the new scene's first frame runs too, as the engine shows it.
     public static bool Click(string label)
     {
         foreach (Component text in UnityEngine.Object.FindObjectsOfType<Component>().Where(c => Label(c) == label))
         {
             for (Transform at = text.transform; at != null; at = at.parent)
             {
-                if (at.GetComponent<Button>() != null)
+                Button button = at.GetComponent<Button>();
+                if (button != null)
                 {
-                    at.GetComponent<Button>().onClick.Invoke();
+                    button.onClick.Invoke();
                     Frames(1);
+                    if (button == null)
+                    {
+                        Frames(1);
+                    }
                     return true;
                 }
             }
