@@ -52,7 +52,6 @@ public class GameController : MonoBehaviour,IDataPersistence
 
     public void LoadData(GameData data)
     {
-        // Money is not loaded or saved, so coins reset on every scene load.
         this.health = data.currHealth;
         this.maxhealth = data.maxHealth;
         this.shooting_delay = data.attack_delay;
@@ -60,6 +59,7 @@ public class GameController : MonoBehaviour,IDataPersistence
         this.scores = data.scores;
         this.wave = data.wave;
         this.HighScores = data.HighScores;
+        this.money = data.money;
     }
 
     public void SaveData(ref GameData data)
@@ -75,6 +75,7 @@ public class GameController : MonoBehaviour,IDataPersistence
             data.HighScores = this.scores;
         }
         data.wave = this.wave;
+        data.money = this.money;
     }
 
     // Update is called once per frame
