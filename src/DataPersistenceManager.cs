@@ -28,18 +28,19 @@ public class DataPersistenceManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces the in-memory data with the file contents, so unsaved progress is lost even when
-    /// this returns false.
+    /// Replaces the in-memory data with the file contents when a save is found; with none, the
+    /// in-memory data stays and this returns false.
     /// </summary>
     public bool gotGameData()
     {
-        gameData = dataHandler.Load();
-        if(gameData == null)
+        GameData loadedData = dataHandler.Load();
+        if(loadedData == null)
         {
             return false;
         }
         else
         {
+            gameData = loadedData;
             return true;
         }
         

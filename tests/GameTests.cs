@@ -328,6 +328,12 @@ public class GameTests : IDisposable
         Click("Continue");
         Assert.Equal((100f, 1, 0), (Game.health, Game.wave, Game.scores));
         Assert.True(DataPersistenceManager.instance.gotGameData());
+        // With the file gone mid-game, the check finds no save and the next save still writes the game.
+        File.Delete(Path.Combine(folder, "save.json"));
+        Assert.False(DataPersistenceManager.instance.gotGameData());
+        Game.scores = 30;
+        DataPersistenceManager.instance.SaveGame();
+        Assert.Equal(30, Saved().scores);
         foreach ((int scores, int highScores) in new[] { (40, 50), (60, 60) })
         {
             Save(new GameData { scores = scores, HighScores = 50 });
