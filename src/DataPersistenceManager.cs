@@ -97,17 +97,17 @@ public class DataPersistenceManager : MonoBehaviour
         {
             scriptsObject.LoadData(gameData);
         }
-        Debug.Log("Loaded High Scores = " + gameData.HighScores)
-;    }
+        Debug.Log("Loaded High Scores = " + gameData.HighScores);
+    }
 
     public void SaveGame()
     {
         //retreive load game from other scripts
-        foreach (IDataPersistence scriptsObejct in dataPersistenceObjects)
+        foreach (IDataPersistence scriptsObject in dataPersistenceObjects)
         {
             // Each script writes its fields into the shared object in list order; one that skips a
             // field leaves the value already there.
-            scriptsObejct.SaveData(ref gameData);
+            scriptsObject.SaveData(ref gameData);
         }
         Debug.Log("Saved");
         this.dataHandler.Save(gameData);
