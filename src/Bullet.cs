@@ -7,13 +7,11 @@ public class Bullet : MonoBehaviour
     /// </summary>
     private float speed = 65f;
     
-    private bool ignored(string a)
+    private bool ignored(string otherTag)
     {
-        bool match = false;
-
         // The bullet passes through objects tagged Player or money and is destroyed by anything
         // else.
-        return match | a == "Player"| a =="money";
+        return otherTag == "Player" | otherTag == "money";
     }
 
     void Update()
