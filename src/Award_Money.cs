@@ -8,7 +8,7 @@ public class Award_Money : MonoBehaviour
         if (col.gameObject.tag == "Player")
         {
             // The integer Random.Range excludes its upper bound, so the award is 0, 1 or 2 coins.
-            GameController.instance.modifyMoney(Mathf.FloorToInt(Random.Range(0, 3)));
+            GameController.instance.modifyMoney(Random.Range(0, 3));
             AudioController.instance.Pick_up_coin();
             Destroy(this.gameObject);
         }

@@ -9,7 +9,7 @@ public class Award_Recover : MonoBehaviour
         {
             // Heals 8 to 12, as the integer upper bound is exclusive; any overflow is clamped by
             // checkHealth on the next frame.
-            GameController.instance.modifyHealth(Mathf.FloorToInt(Random.Range(8, 13)));
+            GameController.instance.modifyHealth(Random.Range(8, 13));
             AudioController.instance.Pick_up_potion();
             Destroy(this.gameObject);
         }
