@@ -5,13 +5,13 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GameController : MonoBehaviour,IDataPersistence
 {
-    [SerializeField] public float maxhealth = 100; // float
+    [SerializeField] public float maxhealth = 100;
     [SerializeField] public float health;
     
     [SerializeField] public float shooting_delay = 0.25f;
-    public float initSpeed = 28f; // float
-    public float fastSpeed = 40f; // float
-    public float playerDamage = 5; // float
+    public float initSpeed = 28f;
+    public float fastSpeed = 40f;
+    public float playerDamage = 5;
 
     [SerializeField] public float money;
     [SerializeField] public int scores;

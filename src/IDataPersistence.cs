@@ -10,5 +10,5 @@ public interface IDataPersistence
     /// <summary>
     /// The same object is passed to every implementer, so each one writes only its own fields.
     /// </summary>
-    void SaveData(ref GameData data);//save iteself
+    void SaveData(ref GameData data);//save itself
 }

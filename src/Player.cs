@@ -5,9 +5,9 @@ using UnityEngine;
 public class Player : MonoBehaviour,IDataPersistence
 {
     private Vector2 moveVelocity;
-    [SerializeField] private float initSpeed; // float  
+    [SerializeField] private float initSpeed;
     [SerializeField] private float currSpeed;
-    [SerializeField] private float fastSpeed; // float
+    [SerializeField] private float fastSpeed;
     private Rigidbody2D rb;
     private Animator anim;
     private GameController gameController;
